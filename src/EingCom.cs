@@ -108,6 +108,7 @@ namespace EingCom
             }
 
             GML_ITR.GMLtoITR(lEingGml, lITRJoinDoc, lITRDissDoc, this);
+            Fire_ProgressPercent(50);
 
             byte[] fileNameBytes = Encoding.Unicode.GetBytes(Path.GetFileName(gmlPath));
             byte[] szomszedokBytes = Encoding.Unicode.GetBytes(szomszedokLista);
@@ -122,11 +123,10 @@ namespace EingCom
             lITRJoinDoc.Close();
             lITRJoinDoc = null;
 
-            // Only the ".ibn" text is replaced, so an output path without it would make the
-            // neighbour file overwrite the main file saved above.
-            lITRDissDoc.Save(ibnPath.Replace(".ibn", ".szomszéd.ibn"));
+            lITRDissDoc.Save(Path.ChangeExtension(ibnPath, ".szomszéd.ibn"));
             lITRDissDoc.Close();
             lITRDissDoc = null;
+            Fire_ProgressPercent(100);
         }
 
         public void IbnToGml(string ibnPath, string veGmlPath, string vuGmlPath)
@@ -136,10 +136,12 @@ namespace EingCom
 
             EingGml.EingGml beolvasottEingGml = new EingGml.EingGml(this, this);
             beolvasottEingGml.Load(veGmlPath);
+            Fire_ProgressPercent(50);
 
             EingGml.EingGml lEingGml;
             ITR_GML.ITRtoGML(lITR, beolvasottEingGml, out lEingGml, this);
             lEingGml.Save(vuGmlPath);
+            Fire_ProgressPercent(100);
         }
 
         public string XsdValidation(string gmlPath, string rootXsdPath)

@@ -184,9 +184,7 @@ namespace EingCom
                 return "";
             else
             {
-                string lSelectedText = lSelectedTextBuilder.ToString();
-                return lSelectedText;
-
+                return lSelectedTextBuilder.ToString();
             }
         }
 

@@ -141,6 +141,7 @@ namespace EingCom
             EingGml.EingGml lEingGml;
             ITR_GML.ITRtoGML(lITR, beolvasottEingGml, out lEingGml, this);
             lEingGml.Save(vuGmlPath);
+            lITR.Close();
             Fire_ProgressPercent(100);
         }
 
@@ -162,7 +163,7 @@ namespace EingCom
                 if (warFaultCount > 99)
                     break;
 
-                lSelectedTextBuilder.Append(err + Environment.NewLine);
+                lSelectedTextBuilder.Append(err);
                 warFaultCount++;
             }
 
@@ -171,7 +172,7 @@ namespace EingCom
                 if (warFaultCount > 99)
                     break;
 
-                lSelectedTextBuilder.Append(war + Environment.NewLine);
+                lSelectedTextBuilder.Append(war);
                 warFaultCount++;
             }
 
